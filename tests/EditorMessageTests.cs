@@ -7,7 +7,7 @@ namespace TallaZa.JKMailEditor.Tests
     public class EditorMessageTests
     {
         [Theory]
-        // One row a strategy class, then the malformed codes that fall back to type 0.
+        // One row a strategy class, scripts with no comma, then malformed codes that fall back to type 0.
         [InlineData(0, "g100", "AttachmentType=1;AttachmentValue=100", "g100")]
         [InlineData(0, "0", "AttachmentType=0", "0")]
         [InlineData(1, "0", "TriggerType=0", "0")]
@@ -18,6 +18,8 @@ namespace TallaZa.JKMailEditor.Tests
         [InlineData(2, "s,10", "FlagType=1;FlagSwitchID=10", "s,10")]
         [InlineData(2, "v,10,1,30", "FlagType=2;FlagVariableID=10;FlagOperatorType=1;FlagValue=30", "v,10,1,30")]
         [InlineData(2, "j,a,b", "FlagType=4;FlagScriptText=a,b", "j,a,b")]
+        [InlineData(1, "j,doSomething()", "TriggerType=4;TriggerScriptText=doSomething()", "j,doSomething()")]
+        [InlineData(2, "j,doSomething()", "FlagType=4;FlagScriptText=doSomething()", "j,doSomething()")]
         [InlineData(0, "x5", "AttachmentType=0", "0")]
         [InlineData(1, "v,3", "TriggerType=0", "0")]
         [InlineData(2, "v,1", "FlagType=0", "0")]

@@ -337,13 +337,13 @@ namespace TallaZa.JKMailEditor.Library
 		}
 
 		/// <summary>
-		/// Joins items from index 1 onward with commas, but only when there are more than two. For
-		/// {"x","y","z"} it gives "y,z"; for {"x","y"} it gives "".
+		/// Joins items from index 1 onward with commas. For {"x","y","z"} it gives "y,z"; for
+		/// {"x","y"} it gives "y".
 		/// </summary>
 		public string BuildScriptFromJson(string[] triggerList)
 		{
 			StringBuilder Script = new StringBuilder();
-			if (triggerList.Length > 2)
+			if (triggerList.Length > 1)
 			{
 				Script.Append(triggerList[1]);
 				for (int i = 2; i < triggerList.Length; i++)
