@@ -73,13 +73,13 @@ namespace TallaZa.JKMailEditor.Library
         #endregion
 
 
-        private JKMessageType(string s, int index, Type mType)
+        private JKMessageType(string jsonString, int index, Type strategyType)
         {
-            JsonString = s;
+            JsonString = jsonString;
             Index = index;
             // Each strategy type needs a constructor taking a single JKMessageType, or the as-cast
             // leaves JSONStrategy null.
-            JSONStrategy = Activator.CreateInstance(mType, new object[] { this }) as GeneralStrategy;
+            JSONStrategy = Activator.CreateInstance(strategyType, new object[] { this }) as GeneralStrategy;
         }
 
         public bool Equals(JKMessageType other)
