@@ -196,9 +196,8 @@ namespace TallaZa.JKMailEditor.Strategy
             }
             catch (Exception)
             {
-                // The fallback string comes from TNone, but ANone's strategy ignores its source
-                // and only sets the attachment type to 0.
-                JKMessageType.ANone.JSONStrategy.ReadJSONString(destination, JKMessageType.TNone.JsonString);
+                // ANone's strategy ignores its source and only sets the attachment type to 0.
+                JKMessageType.ANone.JSONStrategy.ReadJSONString(destination, JKMessageType.ANone.JsonString);
             }
         }
         /// <summary>
